@@ -1,0 +1,6 @@
+/// <summary>
+/// Type of an ItemManager field that nothing reads yet.
+/// </summary>
+public enum GamePlayMode
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Clan edit popup; changes the avatar as the creation popup does.
+/// </summary>
+public class PopupEditClan : PopupCreatClan
+{
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the UI sound clips; the clips are blank placeholders, so playing one is logged.
+/// </summary>
+public class SoundManager : Singleton<SoundManager>
+{
+    public string lastSoundUI;
+
+    public void PlaySoundUI(string soundName)
+    {
+        lastSoundUI = soundName;
+        Debug.Log("[Sound] " + soundName);
+    }
+}

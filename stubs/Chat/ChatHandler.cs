@@ -1,0 +1,15 @@
+// Stand-in for the chat service: leaving the chat is logged.
+using UnityEngine;
+
+public class ChatHandler
+{
+    public static readonly ChatHandler Instance = new ChatHandler();
+
+    public bool IsConnected { get; private set; }
+
+    public void Disconnected()
+    {
+        IsConnected = false;
+        Debug.Log("[Chat] left the chat");
+    }
+}
