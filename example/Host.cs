@@ -214,20 +214,17 @@ namespace Example
         {
             string[] parts = rest.Split(new[] { ' ' }, 2);
             Tuple<object, Type, string, int> resolved = Resolve(parts[0]);
+            if (!set)
+            {
+                Console.WriteLine("= " + Describe(Member(resolved)));
+                return;
+            }
             FieldInfo field = resolved.Item2.GetField(resolved.Item3, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
             if (field == null)
             {
                 throw new ArgumentException("no field " + parts[0]);
             }
-            object target = field.IsStatic ? null : resolved.Item1;
-            if (set)
-            {
-                field.SetValue(target, Convert(JToken.Parse(parts[1]), field.FieldType));
-            }
-            else
-            {
-                Console.WriteLine("= " + Describe(Member(resolved)));
-            }
+            field.SetValue(field.IsStatic ? null : resolved.Item1, Convert(JToken.Parse(parts[1]), field.FieldType));
         }
 
         private static object Member(Tuple<object, Type, string, int> resolved)

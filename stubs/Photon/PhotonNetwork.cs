@@ -261,6 +261,14 @@ public static class PhotonNetwork
         FindPlayer(playerId).SetCustomProperties(props);
     }
 
+    /// <summary>
+    /// Another device of the room changes the room's properties.
+    /// </summary>
+    public static void SetRoomPropertiesFromRemote(Hashtable props)
+    {
+        room.SetCustomProperties(props);
+    }
+
     public static void RaiseEventFromRemote(int playerId, byte eventCode, object content)
     {
         if (OnEventCall != null)

@@ -77,9 +77,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// As the engine quits: OnApplicationQuit to every script, then every object is destroyed.
+        /// </summary>
         public static void Quit()
         {
             Broadcast("OnApplicationQuit");
+            DestroyAll();
         }
 
         public static void Pause(bool pause)
@@ -92,17 +96,22 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject go in liveObjects.ToArray())
-            {
-                if (go.transform.parent == null)
-                {
-                    DestroyGameObject(go);
-                }
-            }
+            DestroyAll();
             Time.time = 0f;
             Time.realtimeSinceStartup = 0f;
             Time.deltaTime = 0f;
             SceneManagement.SceneManager.Reset();
+        }
+
+        private static void DestroyAll()
+        {
+            foreach (GameObject go in liveObjects.ToArray())
+            {
+                if (!go.destroyed && go.transform.parent == null)
+                {
+                    DestroyGameObject(go);
+                }
+            }
         }
 
         internal static void Awake(Component component)
