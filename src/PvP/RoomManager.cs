@@ -105,12 +105,19 @@ public class RoomManager : MonoBehaviour, IRoomCallback
         ApplyBet(amount, betType);
     }
 
+    /// <summary>
+    /// A new search (LoadingWaitingRoom) reloads the waiting room, which then reports it loaded.
+    /// </summary>
     public void OnGameFlowEvent(PvPGameFlowEvent gameFlowEvent)
     {
         Debug.Log("[Room] " + gameFlowEvent);
         if (gameFlowEvent == PvPGameFlowEvent.StartLoadingGameScene)
         {
             Singleton<WaitScene>.Instance.LoadScene("PvP");
+        }
+        if (gameFlowEvent == PvPGameFlowEvent.LoadingWaitingRoom)
+        {
+            Singleton<WaitScene>.Instance.LoadScene("Room");
         }
     }
 

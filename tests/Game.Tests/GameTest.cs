@@ -27,6 +27,38 @@ namespace Game.Tests
             Host.Start();
         }
 
+        /// <summary>
+        /// Quits and starts the game again on the saved data, as changed by the given action.
+        /// </summary>
+        protected static void Restart(Action changeSavedData = null)
+        {
+            Engine.Reset();
+            if (changeSavedData != null)
+            {
+                changeSavedData();
+            }
+            Host.Start();
+        }
+
+        /// <summary>
+        /// What the game prints while the action runs.
+        /// </summary>
+        protected static string Output(Action action)
+        {
+            TextWriter original = Console.Out;
+            StringWriter captured = new StringWriter();
+            Console.SetOut(captured);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(original);
+            }
+            return captured.ToString();
+        }
+
         protected static T Find<T>(int index = 0) where T : Component
         {
             return (T)Host.Find(typeof(T).Name, index);
