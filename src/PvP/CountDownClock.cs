@@ -6,30 +6,12 @@ using UnityEngine;
 /// Counts down to an end time on AsynDateTime's clock, ticking the time left as hh:mm:ss every
 /// second, and calls onEnd when it reaches zero.
 /// </summary>
-public class CountDownClock : MonoBehaviour
+public class CountDownClock : CountDown<CountDownClock>
 {
-    private Coroutine counting;
-
-    public static CountDownClock CreateClockInstance(bool dontDestroyOnLoad)
-    {
-        CountDownClock clock = new GameObject("CountDownClock").AddComponent<CountDownClock>();
-        if (dontDestroyOnLoad)
-        {
-            DontDestroyOnLoad(clock.gameObject);
-        }
-        return clock;
-    }
-
     public void StartCountDown(DateTime end, Action<string> onTick, Action onEnd)
     {
         StopCount();
         counting = StartCoroutine(ICountDown(end, onTick, onEnd));
-    }
-
-    public void StopCount()
-    {
-        StopCoroutine(counting);
-        counting = null;
     }
 
     IEnumerator ICountDown(DateTime end, Action<string> onTick, Action onEnd)
