@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
-    public string lastSoundUI;
-
     public void PlaySoundUI(string soundName)
     {
-        lastSoundUI = soundName;
         Debug.Log("[Sound] " + soundName);
     }
 }

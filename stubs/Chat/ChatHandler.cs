@@ -5,11 +5,8 @@ public class ChatHandler
 {
     public static readonly ChatHandler Instance = new ChatHandler();
 
-    public bool IsConnected { get; private set; }
-
     public void Disconnected()
     {
-        IsConnected = false;
         Debug.Log("[Chat] left the chat");
     }
 }

@@ -149,11 +149,5 @@ namespace UnityEngine
         {
             integers[parameterName] = value;
         }
-
-        public int GetInteger(string parameterName)
-        {
-            int value;
-            return integers.TryGetValue(parameterName, out value) ? value : 0;
-        }
     }
 }
