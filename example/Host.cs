@@ -155,6 +155,10 @@ namespace Example
                 throw new ArgumentException("expected Type[i].member[j], got '" + path + "'");
             }
             Type type = FindType(match.Groups[1].Value);
+            if (type == typeof(InAppManager))
+            {
+                throw new ArgumentException("the store is not reachable from the host");
+            }
             object target = Find(type.Name, match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : 0);
             if (target == null)
             {

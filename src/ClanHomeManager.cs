@@ -16,7 +16,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// </summary>
     public static int checkClaimAccum;
 
-    void Start()
+    void Awake()
     {
         popup.Clear();
         Singleton<DungRequestBehaviour>.Instance.InitClan();

@@ -46,14 +46,14 @@ public class RoomManager : MonoBehaviour, IRoomCallback
     }
 
     /// <summary>
-    /// The tournament league of the player's combat power.
+    /// The tournament league of the player's saved combat power.
     /// </summary>
     public static CPRange CalcCPRange()
     {
         int[] upperBounds = { 1000, 2000, 4000, 8000 };
         for (int i = 0; i < upperBounds.Length; i++)
         {
-            if (ItemManager.combatPower < upperBounds[i])
+            if (PlayerPrefs.GetInt("CombatPower", 0) < upperBounds[i])
             {
                 return (CPRange)i;
             }

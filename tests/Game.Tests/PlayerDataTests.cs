@@ -22,6 +22,7 @@ namespace Game.Tests
                 PlayerPrefs.SetInt("PassCampaign140", 3);
                 PlayerPrefs.SetInt("NumBoom", 4);
                 PlayerPrefs.SetString("TicketMiniship", Convert.ToString(2345 * 32 + 5, 2));
+                PlayerPrefs.SetInt("CombatPower", 1430);
             });
 
             Assert.Equal(141, PlayerPrefs.GetInt("Level"));
@@ -35,6 +36,8 @@ namespace Game.Tests
             // Three ships and the first super wing.
             Assert.Equal(330, ItemManager.combatPower);
             Assert.Equal(CPRange.Range_1, ItemManager.activeTourCP);
+            // The league is read at start-up, from the combat power saved last session.
+            Assert.Equal(1, ItemManager.tournamentLeague);
         }
 
         [Fact]
