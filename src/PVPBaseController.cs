@@ -573,8 +573,8 @@ public class PVPBaseController : MonoBehaviour, IPvPEventInterface
 
     /// <summary>
     /// Restarts only when every player has set "j" to 1. The OnEventCall handler is removed and
-    /// then added again so it is attached exactly once. The master alone calls CheckStartGame,
-    /// because it owns the room key.
+    /// then added again so it is attached exactly once. Every device calls CheckStartGame; only the
+    /// master makes the room key there.
     /// </summary>
     public virtual void OnReplayRequestEvent()
     {
@@ -585,10 +585,7 @@ public class PVPBaseController : MonoBehaviour, IPvPEventInterface
             PhotonNetwork.OnEventCall += PvPSington<PvPPhotonEventHandler>.Instance.OnEventCall;
             InitData(mPvPGameConfig);
             PublishLocalPlayerData(false);
-            if (PhotonNetwork.isMasterClient)
-            {
-                CheckStartGame();
-            }
+            CheckStartGame();
         }
     }
     protected bool IsAllReplay()
@@ -929,6 +926,7 @@ public class PVPBaseController : MonoBehaviour, IPvPEventInterface
 
     public virtual void UpdateAllPlayerState(DataIn dataIn)
     {
+        ParserAllPlayerData();
         if(dataIn == DataIn.Room)
         {
             CheckLoseLeaderEvent();

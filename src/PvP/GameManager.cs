@@ -30,9 +30,15 @@ public class GameManager : MonoBehaviour, IGameCallback
         }
     }
 
+    /// <summary>
+    /// Only refunds: the bet is taken in the room.
+    /// </summary>
     public void OnSubOrAddBetEvent(int amount, BetType betType)
     {
-        RoomManager.ApplyBet(amount, betType);
+        if (amount > 0)
+        {
+            RoomManager.ApplyBet(amount, betType);
+        }
     }
 
     /// <summary>

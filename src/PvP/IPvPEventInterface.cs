@@ -13,4 +13,6 @@ public interface IPvPEventInterface
     void OnOpponentDataChange(DataIn dataIn);
     void OnOpponentDeath(PvPPlayerData deathPlayer);
     void OnOpponentWin(PhotonPlayer winPlayer, PvPPlayerData winPlayerData);
+    bool ForceChangeMasterClient { get; }
+    void KickAllPlayer();
 }

@@ -110,6 +110,18 @@ public class PvPPhotonEventHandler : PvPSington<PvPPhotonEventHandler>
     void OnPhotonPlayerConnected(PhotonPlayer newPlayer)
     {
         EventInterface.CheckStartGame();
+        EventInterface.OnOpponentDataChange(DataIn.Room);
+    }
+
+    /// <summary>
+    /// ForceKickCheatPlayer made this device master to kick a cheating master: the kick runs now.
+    /// </summary>
+    void OnMasterClientSwitched(PhotonPlayer newMasterClient)
+    {
+        if (newMasterClient.IsLocal && EventInterface.ForceChangeMasterClient)
+        {
+            EventInterface.KickAllPlayer();
+        }
     }
 
     void OnPhotonRandomJoinFailed(object[] codeAndMsg)

@@ -50,12 +50,12 @@ public class PvPPlayerEventHandler : TSingleton<PvPPlayerEventHandler>
     }
 
     /// <summary>
-    /// Only other players' changes are reported; the local player's own state is handled where it
-    /// is sent.
+    /// Every player's changes are reported, the local player's own included, as Photon reports
+    /// both: the checks that everyone has loaded or asked for a replay run from here.
     /// </summary>
     public void OnPlayerPropertiesChanged(PhotonPlayer player, Hashtable props)
     {
-        if (player.IsLocal || props["c"] == null || eventInterface == null)
+        if (props["c"] == null || eventInterface == null)
         {
             return;
         }

@@ -242,15 +242,20 @@ public static class PhotonNetwork
             return false;
         }
         room.masterId = masterClientPlayer.ID;
+        Engine.Broadcast("OnMasterClientSwitched", masterClientPlayer);
         return true;
     }
 
     /// <summary>
-    /// The host's part: another device joins the local player's room.
+    /// The host's part: another device joins the local player's room, with its properties.
     /// </summary>
-    public static PhotonPlayer AddRemotePlayer()
+    public static PhotonPlayer AddRemotePlayer(Hashtable props = null)
     {
         PhotonPlayer remote = new PhotonPlayer(nextPlayerId++);
+        if (props != null)
+        {
+            remote.CustomProperties.Merge(props);
+        }
         room.players.Add(remote);
         Engine.Broadcast("OnPhotonPlayerConnected", remote);
         return remote;

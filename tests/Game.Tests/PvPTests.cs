@@ -9,6 +9,7 @@ namespace Game.Tests
     public class PvPTests : GameTest
     {
         private const string Config = "{\"maxPlayer\":2,\"bet\":100,\"betType\":\"Gold\",\"roomDelayTime\":2}";
+        private const string JoinRemote = "call PhotonNetwork.AddRemotePlayer {\"g\":{\"id\":\"u2\",\"cp\":900}}";
 
         private static PVPBaseController Controller
         {
@@ -24,11 +25,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A remote player fills the room and the room countdown runs until the game-play scene.
+        /// A remote player joins with its data, and the room countdown runs until the game-play scene.
         /// </summary>
         private static string FillRoomAndLoadGame()
         {
-            return Output(() => Run("call PhotonNetwork.AddRemotePlayer", "call PhotonNetwork.SetRemotePlayerProperties 2 {\"g\":{\"id\":\"u2\",\"cp\":900}}", "wait 3.5"));
+            return Output(() => Run(JoinRemote, "wait 3.5"));
         }
 
         private static void StartMatch()
@@ -44,8 +45,12 @@ namespace Game.Tests
             EnterRoom();
             Assert.Equal(1, PhotonNetwork.room.PlayerCount);
 
-            string output = FillRoomAndLoadGame();
+            string output = Output(() => Run(JoinRemote));
+            Assert.Equal("u2 CP 900", Find<RoomManager>().txtPlayers[1].text);
+            // The opponent loads first, so this device, loading last, starts the game at once.
+            output += Output(() => Run("call PhotonNetwork.SetRemotePlayerProperties 2 {\"d\":1,\"c\":2}", "wait 3.5"));
 
+            Assert.Contains("[Game] StartGame", output);
             Assert.False(PhotonNetwork.room.IsOpen);
             Assert.NotEqual(0, Controller.privateKey);
             Assert.Equal(Controller.privateKey, PhotonNetwork.room.CustomProperties["p"]);
@@ -82,7 +87,8 @@ namespace Game.Tests
             Run("wait 3");
             Assert.Equal("297", Find<GameManager>().txtMatchTime.text);
 
-            Controller.FireGameEvent(PvPSyncDataCode.GameDataChange, new PvPPlayerData { id = "u1", wave = 4 });
+            Controller.LocalPlayer.wave = 4;
+            Controller.FireGameEvent(PvPSyncDataCode.GameDataChange, Controller.LocalPlayer);
             Hashtable published = (Hashtable)PhotonNetwork.player.CustomProperties["g"];
             Assert.Equal(4, published["wave"]);
             Assert.InRange((float)published["matchTime"], 3f, 3.3f);
@@ -128,6 +134,7 @@ namespace Game.Tests
             Run("call PhotonNetwork.AddRemotePlayer", "call PhotonNetwork.SetRoomPropertiesFromRemote {\"k\":1}");
             output = Output(() => Run("wait 3.5"));
             Assert.Contains("[Game] StartGameFailed", output);
+            Assert.Equal(900, PlayerPrefs.GetInt("Gold"));
         }
 
         [Fact]
@@ -145,6 +152,14 @@ namespace Game.Tests
 
             output = Output(() => Run("wait 3.5", "wait 31"));
             Assert.DoesNotContain("WaitOptReplayTimeOut", output);
+
+            // Again, with the opponent as master asking first: this device, asking last, restarts.
+            Controller.OnSyncEndgameWithWinPlayerData(new PvPPlayerData[0], new PvPPlayerData[0]);
+            Run("call PhotonNetwork.SetMasterClient 2", "call PhotonNetwork.SetRemotePlayerProperties 2 {\"d\":null,\"j\":1,\"c\":3}");
+            output = Output(() => Run("call PVPBaseController.Replay", "frames 2", "wait 3.5", "call PhotonNetwork.SetRemotePlayerProperties 2 {\"d\":1,\"c\":2}"));
+            Assert.Contains("[Room] AllPlayerJoinedRoomDone", output);
+            Assert.Contains("[Game] StartGame", output);
+            Assert.False(PhotonNetwork.isMasterClient);
         }
 
         [Fact]
@@ -191,9 +206,10 @@ namespace Game.Tests
         public void KickAndAverageCombatPower()
         {
             StartMatch();
-            Assert.Equal(330, Controller.AverageCP());
+            Assert.Equal(615, Controller.AverageCP());
 
-            string output = Output(() => Run("call PVPBaseController.ForceKickCheatPlayer 2"));
+            // The cheater is master: this device takes over, then kicks.
+            string output = Output(() => Run("call PhotonNetwork.SetMasterClient 2", "call PVPBaseController.ForceKickCheatPlayer 2"));
 
             Assert.Contains("Kick player", output);
             Assert.Equal(1, PhotonNetwork.room.PlayerCount);
