@@ -14,7 +14,7 @@ namespace Example
     /// <summary>
     /// The engine's part of loading scenes: each script gets its GameObject, a child object for
     /// every UI field it wires, blank placeholder sprites, and the data the scene holds. Scripts
-    /// that are popups start hidden.
+    /// that are popups start hidden. The popups that are made fresh for each showing are prefabs.
     /// </summary>
     public static class Scenes
     {
@@ -30,11 +30,8 @@ namespace Example
                 "Home", new[]
                 {
                     E(typeof(HomeController)), E(typeof(UIChooseLevel)), E(typeof(BossWorldHomeController)),
-                    E(typeof(EventController)), E(typeof(UICustomItem)), E(typeof(UIRecommendInGame)),
-                    E(typeof(UIRecommendPlay)), E(typeof(UIRecommnedGun)),
-                    E(typeof(UIRecommendStartpack), "{'listSkuPack':['startpack1','startpack2','startpack3','startpack4'],'listPercentSale':[50,60,65,70]}"),
-                    E(typeof(Rentmanager), "{'_current_minirent':{'_id':1,'_price1':20,'_price2':150}}"),
-                    E(typeof(UIRentGun), "{'_full_rentpack':[{'_avatar':'rent_ship4','_name':'Thunder Blade'},{'_avatar':'rent_ship5','_name':'Light Phantom'}]}")
+                    E(typeof(EventController)), E(typeof(UIRecommendInGame)),
+                    E(typeof(Rentmanager), "{'_current_minirent':{'_id':1,'_price1':20,'_price2':150}}")
                 }
             },
             {
@@ -49,6 +46,17 @@ namespace Example
             },
             { "Room", new[] { E(typeof(RoomManager)) } },
             { "PvP", new[] { E(typeof(GameManager)) } }
+        };
+
+        /// <summary>
+        /// The popups' prefabs, each instantiated fresh for a showing.
+        /// </summary>
+        private static readonly Entry[] prefabs =
+        {
+            E(typeof(DialogConfirm)), E(typeof(UIWating)), E(typeof(DialogInapp)), E(typeof(UIFriendLeaderboard)),
+            E(typeof(UICustomItem)), E(typeof(UIRecommendPlay)), E(typeof(UIRecommnedGun)),
+            E(typeof(UIRecommendStartpack), "{'listSkuPack':['startpack1','startpack2','startpack3','startpack4'],'listPercentSale':[50,60,65,70]}"),
+            E(typeof(UIRentGun), "{'_full_rentpack':[{'_avatar':'rent_ship4','_name':'Thunder Blade'},{'_avatar':'rent_ship5','_name':'Light Phantom'}]}")
         };
 
         /// <summary>
@@ -85,19 +93,16 @@ namespace Example
         }
 
         /// <summary>
-        /// The objects that outlive scene loads: the shared popups and the PvP match controller.
+        /// Registers the popups' prefabs, then builds the object that outlives scene loads: the PvP
+        /// match controller.
         /// </summary>
         public static void BuildPersistent()
         {
-            List<Component> built = BuildRoots(new[]
+            foreach (Entry prefab in prefabs)
             {
-                E(typeof(DialogConfirm)), E(typeof(UIWating)), E(typeof(DialogInapp)),
-                E(typeof(UIFriendLeaderboard)), E(typeof(PVPBaseController))
-            });
-            foreach (Component component in built)
-            {
-                Object.DontDestroyOnLoad(component.gameObject);
+                Resources.RegisterPrefab(prefab.type.Name, () => BuildRoots(new[] { prefab })[0].gameObject);
             }
+            Object.DontDestroyOnLoad(BuildRoots(new[] { E(typeof(PVPBaseController)) })[0]);
         }
 
         /// <summary>

@@ -4,8 +4,9 @@ using UnityEngine;
 namespace ABIPlugins
 {
     /// <summary>
-    /// A popup that is a scene singleton. Show activates it (the engine then runs its Start on the
-    /// next frame); Hide deactivates it and then runs the hide callbacks.
+    /// A popup made fresh for each showing: Instance is the live popup, else a new one instantiated
+    /// from the prefab named after T, hidden until shown. Show activates it (the engine then runs
+    /// its Start on the next frame); Hide deactivates and destroys it, then runs the hide callbacks.
     /// </summary>
     public class SingletonPopup<T> : MonoBehaviour where T : MonoBehaviour
     {
@@ -13,7 +14,15 @@ namespace ABIPlugins
 
         public static T Instance
         {
-            get { return Singleton<T>.Instance; }
+            get
+            {
+                T popup = FindObjectOfType<T>();
+                if (popup == null)
+                {
+                    popup = Instantiate(Resources.Load<GameObject>(typeof(T).Name)).GetComponent<T>();
+                }
+                return popup;
+            }
         }
 
         public void Show(Action onShown = null, bool animation = true, Action onHidden = null)
@@ -29,6 +38,7 @@ namespace ABIPlugins
         public void Hide(Action onHidden = null)
         {
             gameObject.SetActive(false);
+            Destroy(gameObject);
             Action remembered = onHiddenAction;
             onHiddenAction = null;
             if (remembered != null)

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         private bool active = true;
         public readonly Transform transform;
+        internal readonly Func<GameObject> build;
 
         public GameObject(string name)
         {
@@ -17,6 +18,15 @@ namespace UnityEngine
             transform = new Transform();
             transform.gameObject = this;
             Engine.liveObjects.Add(this);
+        }
+
+        /// <summary>
+        /// A prefab: an asset outside the scene whose copies are built anew from its layout.
+        /// </summary>
+        internal GameObject(string name, Func<GameObject> build)
+        {
+            this.name = name;
+            this.build = build;
         }
 
         public bool activeSelf

@@ -15,6 +15,14 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
+        /// <summary>
+        /// A fresh copy of a prefab, in the scene.
+        /// </summary>
+        public static GameObject Instantiate(GameObject original)
+        {
+            return original.build();
+        }
+
         public static void Destroy(Object obj)
         {
             GameObject go = obj as GameObject;

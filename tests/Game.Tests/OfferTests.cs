@@ -49,10 +49,11 @@ namespace Game.Tests
         [Fact]
         public void RecommendPlayMultiNeedsAConnectionAndNoOnlyCloses()
         {
-            Run("call UIRecommendPlay.Show \"Multi\"", "tap UIRecommendPlay.btnNo");
-            Assert.False(Find<UIRecommendPlay>().gameObject.activeSelf);
-            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.FIRST_PLAY_PVP));
+            Run("call UIRecommendPlay.Show \"Multi\"");
             Assert.Equal("Let's try Multiplayer!", Find<UIRecommendPlay>().txtTitle.text);
+            Run("tap UIRecommendPlay.btnNo");
+            Assert.Null(Find<UIRecommendPlay>());
+            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.FIRST_PLAY_PVP));
 
             Run("call UIRecommendPlay.Show \"Multi\"", "tap UIRecommendPlay.btnYes");
             Assert.Equal("Home", Scene);
@@ -78,6 +79,20 @@ namespace Game.Tests
             Assert.Equal(sale, offer.txtSale.text);
             Assert.Equal("1.99 $", offer.listTxtSku[0].text);
             Assert.Equal(1, Singleton<ItemManager>.Instance.GetShowStartPack());
+        }
+
+        [Fact]
+        public void EachShowingOfTheStarterPackIsAFreshPopup()
+        {
+            Run("call UIRecommendStartpack.Show 2", "tap UIRecommendStartpack.btnClose");
+
+            string output = Output(() => Run("call UIRecommendStartpack.Show 1", "tap UIRecommendStartpack.btnBuy"));
+
+            UIRecommendStartpack offer = Find<UIRecommendStartpack>();
+            Assert.True(offer.listPack[0].activeSelf);
+            Assert.Single(offer.listPack, pack => pack.activeSelf);
+            Assert.Contains("[Billing] startpack1 paid: False", output);
+            Assert.DoesNotContain("startpack2", output);
         }
 
         [Fact]
