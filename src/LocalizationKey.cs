@@ -8,6 +8,8 @@ public enum LocalizationKey
     msg_lets_try_play,
     btn_multiplayer,
     title_tournament,
+    title_event,
+    title_clan,
     btn_bossworld,
     msg_payment_fail,
     btn_try_now,

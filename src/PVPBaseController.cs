@@ -1003,7 +1003,7 @@ public class PVPBaseController : MonoBehaviour, IPvPEventInterface
         {
             roomCallback.OnSomePlayerDataChangeEvent(mCachedPlayerDatas, dataIn);
         }
-        if (dataIn == DataIn.Room && gameCallback != null)
+        if (dataIn == DataIn.Game && gameCallback != null)
         {
             gameCallback.OnSomePlayerDataChangeEvent(mCachedPlayerDatas, dataIn, mDisconnectedPlayerDatas);
         }

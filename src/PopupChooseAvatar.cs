@@ -29,24 +29,22 @@ public class PopupChooseAvatar : PopupClan
 
     /// <summary>
     /// Toggles between the basic and premium pages; it changes only the page, not the selected
-    /// index.
+    /// avatar or its type.
     /// </summary>
     public void Next()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
-        if (typeAvatar == 0)
+        if (basicAvatar.activeSelf)
         {
             basicAvatar.SetActive(false);
             premiumAvatar.SetActive(true);
             bgPremium.SetActive(true);
-            typeAvatar = 1;
         }
         else
         {
             basicAvatar.SetActive(true);
             premiumAvatar.SetActive(false);
             bgPremium.SetActive(false);
-            typeAvatar = 0;
         }
     }
 
@@ -130,13 +128,13 @@ public class PopupChooseAvatar : PopupClan
     }
 
     /// <summary>
-    /// The parameter typeAvatar shadows the field, so the field keeps its value and Select may send
-    /// the page type last set by Next or Show.
+    /// Keeps the chosen index and its type, which Select sends whichever page is showing.
     /// </summary>
     public void ActionChooseAvatar(int avatar, int typeAvatar)
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         idAvatar = avatar;
+        this.typeAvatar = typeAvatar;
         Debug.Log(avatar);
         int cout = isChoose.Count;
         if (typeAvatar == 0)

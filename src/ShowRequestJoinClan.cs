@@ -50,13 +50,13 @@ public class ShowRequestJoinClan : MonoBehaviour
     }
 
     /// <summary>
-    /// Success hides the popup and the row; a false result leaves both as they are.
+    /// The waiting popup always closes; only success hides the row.
     /// </summary>
     void callback(bool result)
     {
+        SingletonPopup<UIWating>.Instance.Hide();
         if (result)
         {
-            SingletonPopup<UIWating>.Instance.Hide();
             gameObject.SetActive(false);
         }
     }

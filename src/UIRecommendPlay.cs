@@ -66,15 +66,13 @@ public class UIRecommendPlay : SingletonPopup<UIRecommendPlay>
 				break;
 
 			case TypeRecommendPlay.Event:
-				// Event and Clan pass a fixed English word into the localized message instead of a
-				// localized key.
-				txtTitle.text = TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_lets_try_play, "Event");
+				txtTitle.text = TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_lets_try_play, TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.title_event));
 				contentEvent.SetActive(true);
 				PlayerPrefs.SetInt(GAMESTATE.FIRST_PLAY_EVENT, 1);
 				break;
 
 			case TypeRecommendPlay.Clan:
-				txtTitle.text = TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_lets_try_play, "Clan");
+				txtTitle.text = TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_lets_try_play, TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.title_clan));
 				contentClan.SetActive(true);
 				PlayerPrefs.SetInt(GAMESTATE.FIRST_PLAY_CLAN, 1);
 				break;

@@ -102,14 +102,18 @@ public class UIRecommnedGun : SingletonPopup<UIRecommnedGun>
 
 	void CheckRecommendCard ()
 	{
+		// With every card at level 4 or more there is no card to recommend, so none is drawn.
+		if (Array.TrueForAll (new[] { "CardSheildTime", "CardTimeSuper", "CardDamage", "CardPower", "CardSnowBullet", "CardSnowEnemy", "CardBombDamage", "CardDroneTime", "CardQuestDrop", "CardLuckyShip" }, key => PlayerPrefs.GetInt (key, 0) >= 4))
+		{
+			return;
+		}
 		// Random.Range with ints excludes the upper bound, so indexCard is 0 to 9, matching ten
 		// cards.
 		int indexCard = UnityEngine.Random.Range (0, 10);
 		switch (indexCard) 
 		{
 			case 0:
-				// A card level of 4 or more counts as maxed and a new card is drawn; if all ten
-				// are maxed the recursion never ends.
+				// A card level of 4 or more counts as maxed and a new card is drawn.
 				if (PlayerPrefs.GetInt ("CardSheildTime", 0) < 4)
 				{
 					imgBorderCard.sprite = listBorderCard [PlayerPrefs.GetInt ("CardSheildTime", 0)];
@@ -253,6 +257,11 @@ public class UIRecommnedGun : SingletonPopup<UIRecommnedGun>
 
 	void CheckRecommendSkin ()
 	{
+		// With every listed skin owned there is no skin to recommend, so none is drawn.
+		if (Array.TrueForAll (new[] { "11", "12", "13", "21", "22", "31", "41", "42", "51", "52", "61", "62", "71", "72", "81", "82", "91" }, skin => PlayerPrefs.GetInt ("Skin" + skin, 0) != 0))
+		{
+			return;
+		}
 		// Picks ship 1 to 10, but only ships 1 to 9 have cases, so 10 always leaves indexSkin at 0
 		// and redraws.
 		int indexShip = UnityEngine.Random.Range (1, 11);
@@ -353,8 +362,7 @@ public class UIRecommnedGun : SingletonPopup<UIRecommnedGun>
 				} 
 				break;
 		}
-		// No unowned skin found, so another random ship is tried; this never ends once every
-		// listed skin is owned.
+		// No unowned skin found, so another random ship is tried.
 		if (indexSkin == 0) 
 		{
 			CheckRecommendSkin ();

@@ -30,7 +30,8 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public class ApproveJoinClanRequest
     {
         /// <summary>
-        /// Accept moves the request's user into the members; reject drops the request.
+        /// Accept moves the request's user into the members; reject drops the request. Only the
+        /// leader may answer: anyone else gets false and the request stays.
         /// </summary>
         public void Request(int reqId, bool accept, Action<bool> onResult, Action<string> onError)
         {
@@ -38,6 +39,11 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
             if (req == null)
             {
                 onError("Request not found");
+                return;
+            }
+            if (Clan.leader != GAMESTATE.user_id)
+            {
+                onResult(false);
                 return;
             }
             Clan.requests.Remove(req);

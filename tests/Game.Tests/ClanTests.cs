@@ -47,6 +47,11 @@ namespace Game.Tests
             Assert.Equal("listAvatarPremium[4]", Find<PopupEditClan>().imgAvatar.sprite.name);
             Assert.Null(Find<PopupCreatClan>().imgAvatar.sprite);
             Assert.False(chooser.gameObject.activeSelf);
+
+            // A basic choice stays basic after paging to the premium set.
+            Run("active PopupChooseAvatar true", "call PopupChooseAvatar.Show 4 1", "call PopupChooseAvatar.Next",
+                "tap PopupChooseAvatar.btnChooserAvatar[3]", "call PopupChooseAvatar.Next", "call PopupChooseAvatar.Select");
+            Assert.Equal("listAvatarBasic[3]", Find<PopupEditClan>().imgAvatar.sprite.name);
         }
 
         [Fact]
@@ -176,6 +181,13 @@ namespace Game.Tests
             Run("tap ShowRequestJoinClan[1].btnReject");
             Assert.False(Find<ShowRequestJoinClan>(1).gameObject.activeSelf);
             Assert.Equal("Request not found", SingletonPopup<DialogConfirm>.Instance.txtMessage.text);
+
+            // A member who doesn't lead gets false: the wait ends and the row stays.
+            LoadClan("u2");
+            Run("call ShowRequestJoinClan[0].ShowInfor {\"reqId\":102,\"userId\":\"u5\",\"name\":\"Nebula\",\"cp\":700}",
+                "tap ShowRequestJoinClan[0].btnAccept");
+            Assert.False(SingletonPopup<UIWating>.Instance.gameObject.activeSelf);
+            Assert.True(Find<ShowRequestJoinClan>(0).gameObject.activeSelf);
         }
 
         [Fact]

@@ -162,6 +162,12 @@ namespace Game.Tests
             Assert.Equal("Recommended for this level", gun.txtContent.text);
             Run("tap UIRecommnedGun.btnUpgrade");
             Assert.Equal("Card", Scene);
+
+            // Every card maxed: the popup shows with no card drawn.
+            PlayerPrefs.SetInt("CardLuckyShip", 4);
+            Run("call UIRecommnedGun.Show \"CARD\"", "frames 1");
+            Assert.True(Find<UIRecommnedGun>().recommendCard.activeSelf);
+            Assert.Null(Find<UIRecommnedGun>().iconCard.sprite);
         }
 
         [Fact]
@@ -181,6 +187,12 @@ namespace Game.Tests
             Assert.Equal(2, ItemManager.skinTryNow);
             Assert.Equal("skinShip2[1]", Find<UIRecommnedGun>().iconSkin.sprite.name);
             Assert.Equal("New spaceship skin", Find<UIRecommnedGun>().txtName.text);
+
+            // Every skin owned: the next showing draws none.
+            PlayerPrefs.SetInt("Skin22", 1);
+            Run("tap UIRecommnedGun.btnClose", "call UIRecommnedGun.Show \"SKIN\"", "frames 1");
+            Assert.True(Find<UIRecommnedGun>().recommendSkin.activeSelf);
+            Assert.Null(Find<UIRecommnedGun>().iconSkin.sprite);
         }
 
         [Fact]

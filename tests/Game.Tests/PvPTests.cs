@@ -92,6 +92,7 @@ namespace Game.Tests
             Hashtable published = (Hashtable)PhotonNetwork.player.CustomProperties["g"];
             Assert.Equal(4, published["wave"]);
             Assert.InRange((float)published["matchTime"], 3f, 3.3f);
+            Assert.Contains("[Game] players changed", Output(() => Run("call PhotonNetwork.SetRemotePlayerProperties 2 {\"g\":{\"id\":\"u2\",\"wave\":3},\"c\":4}")));
 
             Controller.OnSyncEndgameWithWinPlayerData(new[] { new PvPPlayerData { id = "u1", wave = 9 } }, new[] { new PvPPlayerData { id = "u2" } });
             Controller.OnSyncEndgameWithWinPlayerData(new[] { new PvPPlayerData { id = "u2" } }, new[] { new PvPPlayerData { id = "u1" } });
