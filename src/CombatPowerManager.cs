@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class CombatPowerManager
 {
-    private static readonly string[] cardKeys =
+    public static readonly string[] cardKeys =
     {
         "CardSheildTime", "CardTimeSuper", "CardDamage", "CardPower", "CardSnowBullet",
         "CardSnowEnemy", "CardBombDamage", "CardDroneTime", "CardQuestDrop", "CardLuckyShip"

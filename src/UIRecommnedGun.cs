@@ -103,7 +103,7 @@ public class UIRecommnedGun : SingletonPopup<UIRecommnedGun>
 	void CheckRecommendCard ()
 	{
 		// With every card at level 4 or more there is no card to recommend, so none is drawn.
-		if (Array.TrueForAll (new[] { "CardSheildTime", "CardTimeSuper", "CardDamage", "CardPower", "CardSnowBullet", "CardSnowEnemy", "CardBombDamage", "CardDroneTime", "CardQuestDrop", "CardLuckyShip" }, key => PlayerPrefs.GetInt (key, 0) >= 4))
+		if (Array.TrueForAll (CombatPowerManager.cardKeys, key => PlayerPrefs.GetInt (key, 0) >= 4))
 		{
 			return;
 		}
